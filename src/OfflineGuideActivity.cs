@@ -29,8 +29,7 @@ namespace RenviTo
 
         private bool isFocusOnActivity;
         /// <summary>
-        /// These two flags stop alerts from stacking. isFocusOnActivity is never set true in this
-        /// class, so ShowAlert shows nothing unless it is set elsewhere.
+        /// These two flags stop alerts from stacking.
         /// </summary>
         private bool isAlertVisible;
 
@@ -40,6 +39,7 @@ namespace RenviTo
             {
                 base.OnCreate(savedInstanceState);
                 SetContentView(Resource.Layout.OfflineGuide);
+                isFocusOnActivity = true;
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 
 

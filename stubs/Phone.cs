@@ -198,6 +198,13 @@ namespace StandIn
                 Post(() => Start(intent.TargetType));
                 return;
             }
+            string text = intent.GetStringExtra(Intent.ExtraText);
+            string package = intent.Package ?? intent.Component?.PackageName;
+            if (intent.Action == Intent.ActionSend && package != null && Packages().Contains(package))
+            {
+                Record("sent to " + package + ": " + text);
+                return;
+            }
             if (intent.Component != null)
             {
                 if (LanguagePackInstaller && GoogleAppEnabled && intent.Component.PackageName == GooglePackage && intent.Component.ClassName == LanguagePackActivity)
@@ -207,7 +214,6 @@ namespace StandIn
                 }
                 throw new InvalidOperationException("No Activity found to handle " + intent.Component.FlattenToShortString());
             }
-            string text = intent.GetStringExtra(Intent.ExtraText);
             switch (intent.Action)
             {
                 case Intent.ActionView:
@@ -221,9 +227,6 @@ namespace StandIn
                     Picker = intent;
                     pickerAsker = activity;
                     pickerCode = requestCode;
-                    return;
-                case Intent.ActionSend when intent.Package != null && Packages().Contains(intent.Package):
-                    Record("sent to " + intent.Package + ": " + text);
                     return;
             }
             throw new InvalidOperationException("No Activity found to handle " + intent.Action);

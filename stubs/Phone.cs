@@ -79,10 +79,11 @@ namespace StandIn
             Picker = null;
             Listening = null;
             ListeningIntent = null;
-            // The app's personal folder lives in the phone's storage.
-            DataDir = Path.Combine(Path.GetTempPath(), "renvito-phone-" + Guid.NewGuid().ToString("N"));
+            // The app's personal folder lives in the phone's storage; .NET finds it as HOME/Documents.
+            string home = Path.Combine(Path.GetTempPath(), "renvito-phone-" + Guid.NewGuid().ToString("N"));
+            DataDir = Path.Combine(home, "Documents");
             Directory.CreateDirectory(DataDir);
-            Environment.SetEnvironmentVariable("HOME", DataDir);
+            Environment.SetEnvironmentVariable("HOME", home);
         }
 
         /// <summary>Starts the app's launcher activity, as tapping its icon does.</summary>

@@ -80,6 +80,10 @@ namespace StandIn
             Listening = null;
             ListeningIntent = null;
             // The app's personal folder lives in the phone's storage; .NET finds it as HOME/Documents.
+            if (DataDir != null)
+            {
+                Directory.Delete(Path.GetDirectoryName(DataDir), true);
+            }
             string home = Path.Combine(Path.GetTempPath(), "renvito-phone-" + Guid.NewGuid().ToString("N"));
             DataDir = Path.Combine(home, "Documents");
             Directory.CreateDirectory(DataDir);

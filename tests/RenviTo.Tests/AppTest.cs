@@ -29,5 +29,20 @@ namespace RenviTo.Tests
         {
             Phone.Launch(typeof(MainActivity).Assembly);
         }
+
+        /// <summary>Start Recording, allow the microphone if asked, say the phrase.</summary>
+        protected static void Dictate(string phrase)
+        {
+            Phone.Tap("Button01");
+            Phone.Answer(true);
+            Phone.Say(phrase);
+        }
+
+        /// <summary>Opens the main screen's menu and taps one of its items.</summary>
+        protected static void Menu(string item)
+        {
+            Phone.Tap("btnPopupMenu");
+            Phone.Tap(item);
+        }
     }
 }

@@ -33,12 +33,6 @@ namespace RenviTo.Tests
             return DbOperations.GetOldConversions().Select(c => c.Text).OrderBy(t => t).ToArray();
         }
 
-        static void Menu(string item)
-        {
-            Phone.Tap("btnPopupMenu");
-            Phone.Tap(item);
-        }
-
         // Job 13
         [Fact]
         public void MyConversionsRowsCopyShareDeleteAndEdit()

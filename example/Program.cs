@@ -28,7 +28,16 @@ class Program
                 continue;
             }
             Console.WriteLine("> " + line);
-            if (!Act(line))
+            bool known;
+            try
+            {
+                known = Act(line);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                known = false;
+            }
+            if (!known)
             {
                 Console.WriteLine("unknown action (see README)");
                 continue;

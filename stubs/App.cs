@@ -363,12 +363,11 @@ namespace Android.Content
 
     public class ClipData : Java.Lang.Object
     {
-        public string Label { get; private set; }
         public string Text { get; private set; }
 
         public static ClipData NewPlainText(string label, string text)
         {
-            return new ClipData { Label = label, Text = text };
+            return new ClipData { Text = text };
         }
     }
 

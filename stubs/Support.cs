@@ -11,11 +11,8 @@ namespace Android.Support.V7.App
 {
     public class ActionBar : Java.Lang.Object
     {
-        public bool HomeAsUp { get; private set; }
-
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
         {
-            HomeAsUp = showHomeAsUp;
         }
     }
 

@@ -11,9 +11,23 @@ namespace RenviTo.Common
     /// </summary>
     public static class DbOperations
     {
-        static string DbPath
+        /// <summary>
+        /// Opens the database file, creating the table on first use.
+        /// </summary>
+        static SQLiteConnection Open()
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MyConversions.db3"); }
+            var db = new SQLiteConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MyConversions.db3"));
+            try
+            {
+                db.CreateTable<MyConversions>();
+            }
+            catch (Exception)
+            {
+                // An unreadable file still closes before the failure goes to the caller's report.
+                db.Dispose();
+                throw;
+            }
+            return db;
         }
 
         /// <summary>
@@ -23,9 +37,8 @@ namespace RenviTo.Common
         {
             try
             {
-                using (var db = new SQLiteConnection(DbPath))
+                using (var db = Open())
                 {
-                    db.CreateTable<MyConversions>();
                     return db.Table<MyConversions>().ToList();
                 }
             }
@@ -44,9 +57,8 @@ namespace RenviTo.Common
         {
             try
             {
-                using (var db = new SQLiteConnection(DbPath))
+                using (var db = Open())
                 {
-                    db.CreateTable<MyConversions>();
                     db.Insert(myConversions);
                 }
             }
@@ -61,9 +73,8 @@ namespace RenviTo.Common
         {
             try
             {
-                using (var db = new SQLiteConnection(DbPath))
+                using (var db = Open())
                 {
-                    db.CreateTable<MyConversions>();
                     db.Delete<MyConversions>(id);
                 }
             }

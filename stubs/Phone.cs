@@ -359,7 +359,13 @@ namespace StandIn
                 View view = FindView(idName);
                 if (view != null && view.Enabled && view.Visibility == ViewStates.Visible)
                 {
-                    view.PerformClick();
+                    // As on a phone, a touch on a view that takes no clicks goes to the nearest one around it that does.
+                    var taker = view;
+                    while (!taker.HasOnClickListeners && !(taker is Button) && taker.Parent != null)
+                    {
+                        taker = taker.Parent;
+                    }
+                    (taker.HasOnClickListeners ? taker : view).PerformClick();
                 }
             });
         }

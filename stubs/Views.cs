@@ -27,6 +27,7 @@ namespace Android.Views
         readonly Dictionary<int, Java.Lang.Object> tags = new Dictionary<int, Java.Lang.Object>();
 
         public Context Context { get; internal set; }
+        internal ViewGroup Parent { get; set; }
         public int Id { get; internal set; }
         public Java.Lang.Object Tag { get; set; }
         public ViewStates Visibility { get; set; }
@@ -74,6 +75,7 @@ namespace Android.Views
         internal void Add(View child)
         {
             children.Add(child);
+            child.Parent = this;
         }
 
         internal override View FindView(Func<View, bool> match)

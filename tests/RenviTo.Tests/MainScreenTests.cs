@@ -80,7 +80,7 @@ namespace RenviTo.Tests
         public void PickedLanguageIsShownKeptAfterRestartAndListenedFor()
         {
             Launch();
-            Phone.Tap("linSelectedLang");
+            Phone.Tap("tvSelectedSavedLang");
             var names = ((ListView)Phone.FindView("lvlanguages")).Rows.Select(r => ((TextView)r).Text);
             Assert.Equal(new[] { "German (Germany)", "English (United Kingdom)", "English (United States)", "French (France)", "Hindi (India)" }, names);
 

@@ -365,7 +365,7 @@ namespace StandIn
                     {
                         taker = taker.Parent;
                     }
-                    (taker.HasOnClickListeners ? taker : view).PerformClick();
+                    taker.PerformClick();
                 }
             });
         }

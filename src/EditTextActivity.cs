@@ -513,9 +513,8 @@ namespace RenviTo
                                 }
                                 Intent targetIntent = new Intent(Intent.ActionSend);
                                 targetIntent.SetType("text/plain");
-                                // The package name is lowercased before use. A package name that
-                                // contains capitals would then fail to match its app.
-                                targetIntent.SetPackage(packageName.ToLower());
+                                targetIntent.PutExtra(Intent.ExtraText, editText.Text);
+                                targetIntent.SetPackage(packageName);
                                 targetShareIntents.Add(targetIntent);
                             }
                         }

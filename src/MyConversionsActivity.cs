@@ -185,7 +185,7 @@ namespace RenviTo
                     else
                     {
                         // Any target that is not Facebook gets the picked intent launched
-                        // directly, with the text added by the picker.
+                        // directly, with the text it was built with.
                         this.StartActivity(data);
                     }
                 }
@@ -256,9 +256,10 @@ namespace RenviTo
                                 }
                                 var intent = new Intent(Intent.ActionSend);
                                 intent.SetType("text/plain");
-                                // The per-package intents carry no text. ExtraText is set on
-                                // sendIntent and on the chooser instead.
-                                intent.SetPackage(packageName.ToLower());
+                                // The per-package intents carry the text too, since the picker
+                                // hands back the chosen one as it is.
+                                intent.PutExtra(Intent.ExtraText, text);
+                                intent.SetPackage(packageName);
                                 intents.Add(intent);
                             }
                         }

@@ -95,7 +95,8 @@ namespace RenviTo
         {
             try
             {
-                // At most one alert is shown at a time. The Ok button clears the flag again.
+                // At most one alert is shown at a time. Closing it, by Ok or otherwise, clears
+                // the flag again.
                 if (isFocusOnActivity && !isAlertVisible)
                 {
                     // This is an AlertDialog Builder.
@@ -110,6 +111,7 @@ namespace RenviTo
 
 
                     Dialog dialog = alert.Create();
+                    dialog.DismissEvent += (sender, e) => isAlertVisible = false;
                     dialog.Show();
                     // The flag is set after Show. If Create or Show throws, it stays false, so a
                     // later alert can still appear.

@@ -132,6 +132,7 @@ namespace Android.App
 
         public bool IsShowing { get; private set; }
         public Window Window { get; } = new Window();
+        public event EventHandler DismissEvent;
 
         public void Show()
         {
@@ -146,6 +147,7 @@ namespace Android.App
         {
             IsShowing = false;
             Phone.Dialogs.Remove(this);
+            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public void Hide()
@@ -433,6 +435,12 @@ namespace Android.Content.PM
                 return new List<ResolveInfo>();
             }
             return Phone.Packages().Select(p => new ResolveInfo { ActivityInfo = new ActivityInfo { PackageName = p } }).ToList();
+        }
+
+        /// <summary>The phone has a microphone.</summary>
+        public bool HasSystemFeature(string name)
+        {
+            return name == "android.hardware.microphone";
         }
 
         public PackageInfo GetPackageInfo(string packageName, int flags)

@@ -320,10 +320,9 @@ namespace StandIn
                 {
                     return;
                 }
-                // The picker answers with the chosen app's intent, its component set and the text added.
+                // The picker answers with the chosen app's intent as the app built it, its component set.
                 var data = new Intent(chosen);
                 data.SetComponent(new ComponentName(package, package + ".ShareActivity"));
-                data.PutExtra(Intent.ExtraText, Picker.GetStringExtra(Intent.ExtraText));
                 Picker = null;
                 pickerAsker.PerformActivityResult(pickerCode, Result.Ok, data);
             });
@@ -395,7 +394,8 @@ namespace StandIn
                 listener.OnBeginningOfSpeech();
                 listener.OnEndOfSpeech();
                 var results = new Android.OS.Bundle();
-                results.PutStringArrayList(SpeechRecognizer.ResultsRecognition, new List<string> { phrase });
+                // Nothing said that could be written down gives an empty list of results.
+                results.PutStringArrayList(SpeechRecognizer.ResultsRecognition, phrase.Length > 0 ? new List<string> { phrase } : new List<string>());
                 listener.OnResults(results);
             });
         }

@@ -20,11 +20,18 @@ namespace RenviTo.Common
                 if (Constants.IsInternetOn)
                 {
                     var myservice1 = new net.azurewebsites.wcftxttospeech.BasicHttpsBinding_IService3_Reminder();
-                    // The body is HTML, so the device details, version and message are separated
-                    // with <br /> tags.
-                    myservice1.DoWork(subject, Constants.DeviceInfo + "<br /><br />App Version- " + Constants.AppVersion + "<br /><br />" + body);
-                    myservice1.Abort();
-                    myservice1.Dispose();
+                    try
+                    {
+                        // The body is HTML, so the device details, version and message are
+                        // separated with <br /> tags.
+                        myservice1.DoWork(subject, Constants.DeviceInfo + "<br /><br />App Version- " + Constants.AppVersion + "<br /><br />" + body);
+                    }
+                    finally
+                    {
+                        // The client is released whether or not the call failed.
+                        myservice1.Abort();
+                        myservice1.Dispose();
+                    }
                 }
             }
             catch (Exception e1)

@@ -45,10 +45,10 @@ namespace RenviTo.Common
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
+            View view = convertView;
             try
             {
                 MyConversions item = items[position];
-                View view = convertView;
                 ConversionHolder holder = null;
 
                 // Rows are recycled: a new view and holder are made only when none is passed in,
@@ -159,9 +159,9 @@ namespace RenviTo.Common
                 var errorMsg = ex.ToString() + "<br /><br />" + Convert.ToString(ex.Message) + "<br /><br />" + Convert.ToString(ex.StackTrace) + "<br /><br />" + Convert.ToString(ex.Source);
                 SendError(errorMsg);
             }
-            // Reached only after an exception was reported; returning null from GetView to the
-            // list view is not a valid row.
-            return null;
+            // Reached only after an exception was reported; the row is returned as far as it was
+            // made, so the list view still gets a view.
+            return view;
         }
 
         void ShowAlert(string alertTitle, string alertMsg)

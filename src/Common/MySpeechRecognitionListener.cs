@@ -129,7 +129,7 @@ namespace RenviTo.Common
             try
             {
                 var list = results.GetStringArrayList(SpeechRecognizer.ResultsRecognition);
-                // The reported list may be empty; that case replaces the whole text with a notice
+                // The reported list may be empty; that case keeps the text and shows a notice
                 // rather than appending.
                 if (list.Count > 0)
                 {
@@ -147,7 +147,7 @@ namespace RenviTo.Common
                     mainActivity.tvmain.Text = TextUpdate.Update(cccvalue, langCode);
                 }
                 else
-                    mainActivity.tvmain.Text = "No speech was recognised";
+                    mainActivity.ShowSnackBar("No speech was recognised");
                 // Reached only if no exception was thrown above, so a failure leaves the recording
                 // state open.
                 mainActivity.OnRecordingEnd();

@@ -8,8 +8,8 @@ using System;
 namespace RenviTo.Common
 {
     /// <summary>
-    /// Continuous listener: after each result or error it starts a new recognition cycle, so
-    /// listening goes on until stopped elsewhere.
+    /// Continuous listener: after each result or error, but an error that would only repeat, it
+    /// starts a new recognition cycle, so listening goes on until stopped elsewhere.
     /// </summary>
     class MySpeechRecognitionListener_Conti : Java.Lang.Object, IRecognitionListener
     {
@@ -60,9 +60,17 @@ namespace RenviTo.Common
             try
             {
                 mainActivity.GetSpeechRecognizer().Cancel();
-                // Restarted before the message is shown, so every error, including NoMatch after
-                // silence, also produces a message on each cycle.
-                mainActivity.StartVoiceRecognitionCycle();
+                // Restarted before the message is shown, so an error such as NoMatch after silence
+                // also produces a message on each cycle. A missing permission or a client fault
+                // would only fail again, so listening stops there instead of looping.
+                if (error != SpeechRecognizerError.InsufficientPermissions && error != SpeechRecognizerError.Client)
+                {
+                    mainActivity.StartVoiceRecognitionCycle();
+                }
+                else
+                {
+                    mainActivity.HideListeningPopup();
+                }
                 string mErrorString = "Unknown Error";
                 switch (error)
                 {
@@ -134,8 +142,7 @@ namespace RenviTo.Common
                 mainActivity.StartVoiceRecognitionCycle();
 
                 var list = results.GetStringArrayList(SpeechRecognizer.ResultsRecognition);
-                // An empty result list replaces all accumulated text with the notice, losing
-                // earlier dictation in this mode.
+                // An empty result list keeps the accumulated text and shows a notice.
                 if (list.Count > 0)
                 {
                     var cccvalue = string.Empty;
@@ -154,7 +161,7 @@ namespace RenviTo.Common
                     mainActivity.tvmain.Text = TextUpdate.Update(cccvalue, langCode);
                 }
                 else
-                    mainActivity.tvmain.Text = "No speech was recognised";
+                    mainActivity.ShowSnackBar("No speech was recognised");
             }
             catch (Exception ex)
             {

@@ -120,7 +120,8 @@ namespace RenviTo.Tests
             Phone.Snackbar = null;
             Phone.Do(() => new MySpeechRecognitionListener_Conti(main, "en-US").OnError(error));
             Assert.Equal(message, Phone.Snackbar);
-            Assert.NotNull(Phone.Listening);
+            // A missing permission or a client fault would only fail again: no new cycle.
+            Assert.Equal(error != SpeechRecognizerError.InsufficientPermissions && error != SpeechRecognizerError.Client, Phone.Listening != null);
         }
 
         static void GoHome()

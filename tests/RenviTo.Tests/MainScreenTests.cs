@@ -51,6 +51,11 @@ namespace RenviTo.Tests
             Assert.Equal("Hello world this works", Phone.Text("textview"));
 
             Phone.Tap("Button01");
+            Phone.Say("");
+            Assert.Equal("Hello world this works", Phone.Text("textview"));
+            Assert.Equal("No speech was recognised", Phone.Snackbar);
+
+            Phone.Tap("Button01");
             Phone.Silence();
             Assert.Equal("Speech Timeout. Try speaking again.", Phone.Snackbar);
             Assert.Equal(0, Phone.MusicVolume);
@@ -68,6 +73,7 @@ namespace RenviTo.Tests
 
             Phone.Say("one");
             Phone.Say("two");
+            Phone.Say("");
             Assert.Equal("One two", Phone.Text("textview"));
             Assert.NotNull(Phone.Listening);
 

@@ -50,6 +50,9 @@ namespace RenviTo.Tests
             Phone.Row(0, "btnShare");
             Phone.Choose(Phone.FacebookPackage);
             Assert.Contains(Phone.Outbox, l => l.StartsWith("Facebook share: quote \"Call mom\", link https://play.google.com/store/apps/details?id=com.ObtaVia.SpeechToText"));
+            Phone.Row(0, "btnShare");
+            Phone.Choose(Phone.MessagingPackage);
+            Assert.Contains("sent to " + Phone.MessagingPackage + ": Call mom", Phone.Outbox);
 
             Phone.Row(0, "btnDelete");
             Assert.Equal("Are you sure you want to delete?", Phone.TopDialog.Message);
@@ -80,6 +83,9 @@ namespace RenviTo.Tests
             Menu("mnuSave");
             Assert.Equal("Saved in MyConversions", Phone.Snackbar);
             Assert.Equal(new[] { "Buy bread", "Buy milk" }, Saved());
+            Menu("mnuShare");
+            Phone.Choose(Phone.MessagingPackage);
+            Assert.Contains("sent to " + Phone.MessagingPackage + ": Buy bread", Phone.Outbox);
             Phone.FacebookInstalled = false;
             Menu("mnuShare");
             Assert.Contains("chooser \"Share using...\": Buy bread", Phone.Outbox);
